@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using CodeStage.AntiCheat.ObscuredTypes;
-using UnityEngine.SocialPlatforms;
 
 public class DestroyDublicate : MonoBehaviour
 {

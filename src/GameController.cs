@@ -1,5 +1,4 @@
 using UnityEngine;
-using Heyzap;
 using CodeStage.AntiCheat.ObscuredTypes;
 using System.Collections.Generic;
 using System.Linq;
@@ -70,7 +69,7 @@ public class GameController : MonoBehaviour
         // lower if the nearest one is at or above BiggestX, and saves the result.
         if (!multipliers.Contains(a))
         {
-            if (x1 > 0 && closest >= PlayerPrefs.GetInt("BiggestX"))
+            if (x1 > 0 && closest >= ObscuredPrefs.GetInt("BiggestX"))
             {
                 x1--;
             }

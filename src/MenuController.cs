@@ -156,7 +156,7 @@ public class MenuController : MonoBehaviour
         }
         
         LocalizationManager.CurrentLanguage = supportedLanguages[current_language_i];
-        ObscuredPrefs.SetString("CurrentLanguage", LocalizationManager.CurrentLanguage);
+        ObscuredPrefs.SetString("CurrentLanguage", LocalizationManager.CurrentLanguageCode);
 
         UpdateTexts();
     }

@@ -50,6 +50,7 @@ public class PreloaderController : MonoBehaviour {
         }
         
         HeyzapAds.start("YOUR_HEYZAP_PUBLISHER_ID", HeyzapAds.FLAG_NO_OPTIONS);
+        OneSignal.Init("YOUR_ONESIGNAL_APP_ID", "YOUR_GOOGLE_PROJECT_NUMBER", HandleNotification);
     }
     
     IEnumerator Start()

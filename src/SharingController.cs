@@ -1,9 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.SocialPlatforms;
 using I2.Loc;
-using DG.Tweening;
 using ChartboostSDK;
 using CodeStage.AntiCheat.ObscuredTypes;
 

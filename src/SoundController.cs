@@ -2,7 +2,6 @@ using UnityEngine;
 using CodeStage.AntiCheat.ObscuredTypes;
 
 using ChartboostSDK;
-using GoogleMobileAds.Api;
 
 /// <summary>
 /// Persistent singleton that plays game effects through one AudioSource.

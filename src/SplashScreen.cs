@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using CodeStage.AntiCheat.ObscuredTypes;
 using System;
-using DG.Tweening;
 public class SplashScreen : MonoBehaviour {
 
     public string splashAdress = "splash.mp4";

@@ -2,7 +2,6 @@ using UnityEngine;
 using TMPro;
 using I2.Loc;
 using CodeStage.AntiCheat.ObscuredTypes;
-using GoogleMobileAds.Api;
 #if UNITY_5_3
 using UnityEngine.SceneManagement;
 #endif
