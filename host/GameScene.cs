@@ -147,7 +147,6 @@ static class GameScene
         GameObject restoreButton = UiButton("RestoreButton", iap.transform);
         UiButton("BuyButton", iap.transform);
         IAPBase iapBase = iap.AddComponent<IAPBase>();
-        iapBase.appPurchaseId = "Finger Dodge Premium";
         iapBase.appPurchasingPacks = new[] { "credits_10" };
         iapBase.iAPControlAnimator = canvasAnimator;
         iapBase.xBlock = xBlock;

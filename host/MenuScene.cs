@@ -27,7 +27,7 @@ static class MenuScene
         Transform settings = SceneKit.Make("SettingsScreen", null, -7.2f).transform;
 
         // Main screen: title, scores, the two pieces, background particles.
-        GameObject logo = SceneKit.Text("Logo", main, "Finger Dodge", 0, 5).gameObject;
+        GameObject logo = SceneKit.Text("Logo", main, "Dodge the balls", 0, 5).gameObject;
         logo.AddComponent<Animator>();
         logo.AddComponent<InversionAnimator>();
         MenuController menu = SceneKit.Make("MenuController").AddComponent<MenuController>();
@@ -53,6 +53,7 @@ static class MenuScene
         ScrollableList list = Rect(SceneKit.Make("AchievementsList", stats, 0, -3), 600, 400).AddComponent<ScrollableList>();
         GameObject item = Rect(SceneKit.Make("ListItem"), 600, 100);
         item.AddComponent<Image>();
+        SceneKit.Text("ListItemLabel", item.transform, "Achievement");
         list.itemPrefab = SceneKit.Prefab(item);
         list.itemCount = 4;
         list.columnCount = 1;
@@ -79,7 +80,6 @@ static class MenuScene
 
         // Purchase panel and sharing.
         IAPBase iap = SceneKit.Make("IAP").AddComponent<IAPBase>();
-        iap.appPurchaseId = "Finger Dodge Premium";
         iap.appPurchasingPacks = new[] { "credits_10" };
         iap.iAPControlAnimator = SceneKit.Make("IAPPanel").AddComponent<Animator>();
         iap.xBlock = SceneKit.Sprite("XBlock", iap.iAPControlAnimator.transform, 0, -1).gameObject;

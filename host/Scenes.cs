@@ -23,11 +23,11 @@ static class Scenes
     static void Persistent()
     {
         PlaylistController music = Keep("MusicController", "MusicController").AddComponent<PlaylistController>();
-        music.playlists.Add(Playlist("Menu", "Finger Dodge Theme", "Waiting Room"));
+        music.playlists.Add(Playlist("Menu", "Main Theme", "Waiting Room"));
         music.playlists.Add(Playlist("One", "First Steps", "Warm Up"));
         music.playlists.Add(Playlist("Two", "Faster", "Bounce"));
         music.playlists.Add(Playlist("Three", "Overdrive", "No Way Out"));
-        music.playlists.Add(Playlist("Credits", "Thank You", "Last Dodge"));
+        music.playlists.Add(Playlist("Credits", "Thank You", "Last Song"));
         music.startPlaylistName = "Menu";
 
         PlaylistController sounds = Keep("SoundEffects", "SoundController").AddComponent<PlaylistController>();
@@ -101,10 +101,10 @@ static class Scenes
         credits.backgroundParticles = background;
 
         CreditsTextChange change = SceneKit.Make("CreditsText", null, 0, 3).AddComponent<CreditsTextChange>();
-        change.titleText = SceneKit.Text("Title", change.transform, "Finger Dodge", 0, 0.5f);
+        change.titleText = SceneKit.Text("Title", change.transform, "Credits", 0, 0.5f);
         change.subTitleText = SceneKit.Text("SubTitle", change.transform, "Original Soundtrack", 0, -0.5f);
         change.title = new[] { "Music", "Game Design", "Programming", "Thank You" };
-        change.subTitle = new[] { "Sample Artist", "Fendalor", "Fendalor", "for playing" };
+        change.subTitle = new[] { "Sample Artist", "Sample Studio", "Sample Studio", "for playing" };
         change.duration = 5;
     }
 

@@ -22,13 +22,13 @@ namespace UnityEngine
         {
         }
 
-        public static Color black { get { return new Color(0, 0, 0, 1); } }
-        public static Color white { get { return new Color(1, 1, 1, 1); } }
-        public static Color clear { get { return new Color(0, 0, 0, 0); } }
-        public static Color red { get { return new Color(1, 0, 0, 1); } }
-        public static Color green { get { return new Color(0, 1, 0, 1); } }
-        public static Color blue { get { return new Color(0, 0, 1, 1); } }
-        public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1); } }
+        public static Color black => new Color(0, 0, 0, 1);
+        public static Color white => new Color(1, 1, 1, 1);
+        public static Color clear => new Color(0, 0, 0, 0);
+        public static Color red => new Color(1, 0, 0, 1);
+        public static Color green => new Color(0, 1, 0, 1);
+        public static Color blue => new Color(0, 0, 1, 1);
+        public static Color gray => new Color(0.5f, 0.5f, 0.5f, 1);
 
         /// <summary>From a to b by t, t clamped to 0..1.</summary>
         public static Color Lerp(Color a, Color b, float t)
@@ -44,15 +44,15 @@ namespace UnityEngine
             return dr * dr + dg * dg + db * db + da * da < 1e-10f;
         }
 
-        public static bool operator !=(Color x, Color y) { return !(x == y); }
+        public static bool operator !=(Color x, Color y) => !(x == y);
 
         public static implicit operator Color(Color32 c)
         {
             return new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f);
         }
 
-        public override bool Equals(object other) { return other is Color c && r.Equals(c.r) && g.Equals(c.g) && b.Equals(c.b) && a.Equals(c.a); }
-        public override int GetHashCode() { return HashCode.Combine(r, g, b, a); }
+        public override bool Equals(object other) => other is Color c && r.Equals(c.r) && g.Equals(c.g) && b.Equals(c.b) && a.Equals(c.a);
+        public override int GetHashCode() => HashCode.Combine(r, g, b, a);
     }
 
     public struct Color32

@@ -5,27 +5,27 @@ namespace UnityEngine
 {
     public static class Mathf
     {
-        public static float Abs(float f) { return Math.Abs(f); }
-        public static int Abs(int i) { return Math.Abs(i); }
-        public static float Min(float a, float b) { return a < b ? a : b; }
-        public static float Max(float a, float b) { return a > b ? a : b; }
+        public static float Abs(float f) => Math.Abs(f);
+        public static int Abs(int i) => Math.Abs(i);
+        public static float Min(float a, float b) => a < b ? a : b;
+        public static float Max(float a, float b) => a > b ? a : b;
 
         /// <summary>Halves go to the even neighbour, as in Unity.</summary>
-        public static float Round(float f) { return (float)Math.Round(f); }
-        public static int RoundToInt(float f) { return (int)Math.Round(f); }
+        public static float Round(float f) => (float)Math.Round(f);
+        public static int RoundToInt(float f) => (int)Math.Round(f);
 
         /// <summary>1 for zero and above, -1 below.</summary>
-        public static float Sign(float f) { return f >= 0 ? 1 : -1; }
+        public static float Sign(float f) => f >= 0 ? 1 : -1;
 
         public static float Clamp(float value, float min, float max)
         {
             return value < min ? min : value > max ? max : value;
         }
 
-        public static float Clamp01(float value) { return Clamp(value, 0, 1); }
+        public static float Clamp01(float value) => Clamp(value, 0, 1);
 
         /// <summary>From a to b by t, t clamped to 0..1.</summary>
-        public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
+        public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
 
         /// <summary>t bounced between 0 and length.</summary>
         public static float PingPong(float t, float length)
@@ -58,7 +58,7 @@ namespace UnityEngine
         }
 
         /// <summary>From 0 to 1, both included.</summary>
-        public static float value { get { return (float)(rng.Next(0x1000001) / (double)0x1000000); } }
+        public static float value => (float)(rng.Next(0x1000001) / (double)0x1000000);
     }
 
     public struct Rect

@@ -39,7 +39,7 @@ namespace UnityEngine
     /// <summary>Plays nothing, so it is never playing.</summary>
     public class Animation : Behaviour
     {
-        public bool isPlaying { get { return false; } }
+        public bool isPlaying => false;
     }
 
     public class AudioClip : Object

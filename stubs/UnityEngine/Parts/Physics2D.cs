@@ -20,17 +20,17 @@ namespace UnityEngine
     {
         public PhysicsMaterial2D sharedMaterial { get; set; }
 
-        internal virtual bool IsCircle { get { return false; } }
+        internal virtual bool IsCircle => false;
 
         /// <summary>Half width and half height in world units (both the radius for a circle).</summary>
-        internal virtual Vector2 HalfSize { get { return Vector2.zero; } }
+        internal virtual Vector2 HalfSize => Vector2.zero;
     }
 
     public class CircleCollider2D : Collider2D
     {
         public float radius { get; set; } = 0.5f;
 
-        internal override bool IsCircle { get { return true; } }
+        internal override bool IsCircle => true;
 
         internal override Vector2 HalfSize
         {

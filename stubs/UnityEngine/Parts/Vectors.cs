@@ -14,11 +14,11 @@ namespace UnityEngine
             this.y = y;
         }
 
-        public static Vector2 zero { get { return new Vector2(0, 0); } }
-        public static Vector2 up { get { return new Vector2(0, 1); } }
+        public static Vector2 zero => new Vector2(0, 0);
+        public static Vector2 up => new Vector2(0, 1);
 
-        public float sqrMagnitude { get { return x * x + y * y; } }
-        public float magnitude { get { return (float)Math.Sqrt(x * x + y * y); } }
+        public float sqrMagnitude => x * x + y * y;
+        public float magnitude => (float)Math.Sqrt(x * x + y * y);
 
         /// <summary>This vector with length 1, or zero when it is too short to normalise.</summary>
         public Vector2 normalized
@@ -45,22 +45,22 @@ namespace UnityEngine
             return a.x * b.x + a.y * b.y;
         }
 
-        public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
-        public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
-        public static Vector2 operator -(Vector2 a) { return new Vector2(-a.x, -a.y); }
-        public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
-        public static Vector2 operator *(float d, Vector2 a) { return new Vector2(a.x * d, a.y * d); }
-        public static Vector2 operator /(Vector2 a, float d) { return new Vector2(a.x / d, a.y / d); }
+        public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
+        public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
+        public static Vector2 operator -(Vector2 a) => new Vector2(-a.x, -a.y);
+        public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
+        public static Vector2 operator *(float d, Vector2 a) => new Vector2(a.x * d, a.y * d);
+        public static Vector2 operator /(Vector2 a, float d) => new Vector2(a.x / d, a.y / d);
 
         /// <summary>Approximate, as Unity's: true when the difference is shorter than 1e-5.</summary>
-        public static bool operator ==(Vector2 a, Vector2 b) { return (a - b).sqrMagnitude < 1e-10f; }
-        public static bool operator !=(Vector2 a, Vector2 b) { return !(a == b); }
+        public static bool operator ==(Vector2 a, Vector2 b) => (a - b).sqrMagnitude < 1e-10f;
+        public static bool operator !=(Vector2 a, Vector2 b) => !(a == b);
 
-        public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
-        public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
+        public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
+        public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
 
-        public override bool Equals(object other) { return other is Vector2 v && x.Equals(v.x) && y.Equals(v.y); }
-        public override int GetHashCode() { return HashCode.Combine(x, y); }
+        public override bool Equals(object other) => other is Vector2 v && x.Equals(v.x) && y.Equals(v.y);
+        public override int GetHashCode() => HashCode.Combine(x, y);
     }
 
     public struct Vector3
@@ -83,14 +83,14 @@ namespace UnityEngine
             z = 0;
         }
 
-        public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
-        public static Vector3 one { get { return new Vector3(1, 1, 1); } }
-        public static Vector3 up { get { return new Vector3(0, 1, 0); } }
-        public static Vector3 right { get { return new Vector3(1, 0, 0); } }
-        public static Vector3 forward { get { return new Vector3(0, 0, 1); } }
+        public static Vector3 zero => new Vector3(0, 0, 0);
+        public static Vector3 one => new Vector3(1, 1, 1);
+        public static Vector3 up => new Vector3(0, 1, 0);
+        public static Vector3 right => new Vector3(1, 0, 0);
+        public static Vector3 forward => new Vector3(0, 0, 1);
 
-        public float sqrMagnitude { get { return x * x + y * y + z * z; } }
-        public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
+        public float sqrMagnitude => x * x + y * y + z * z;
+        public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
 
         /// <summary>This vector with length 1, or zero when it is too short to normalise.</summary>
         public Vector3 normalized
@@ -129,19 +129,19 @@ namespace UnityEngine
             return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
         }
 
-        public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
-        public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
-        public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
-        public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
-        public static Vector3 operator *(float d, Vector3 a) { return new Vector3(a.x * d, a.y * d, a.z * d); }
-        public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
+        public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
+        public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
+        public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
+        public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
+        public static Vector3 operator *(float d, Vector3 a) => new Vector3(a.x * d, a.y * d, a.z * d);
+        public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
 
         /// <summary>Approximate, as Unity's: true when the difference is shorter than 1e-5.</summary>
-        public static bool operator ==(Vector3 a, Vector3 b) { return (a - b).sqrMagnitude < 1e-10f; }
-        public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
+        public static bool operator ==(Vector3 a, Vector3 b) => (a - b).sqrMagnitude < 1e-10f;
+        public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
 
-        public override bool Equals(object other) { return other is Vector3 v && x.Equals(v.x) && y.Equals(v.y) && z.Equals(v.z); }
-        public override int GetHashCode() { return HashCode.Combine(x, y, z); }
+        public override bool Equals(object other) => other is Vector3 v && x.Equals(v.x) && y.Equals(v.y) && z.Equals(v.z);
+        public override int GetHashCode() => HashCode.Combine(x, y, z);
     }
 
     /// <summary>A rotation as a unit quaternion; Euler angles in degrees, applied z, then x, then y.</summary>
@@ -160,7 +160,7 @@ namespace UnityEngine
             this.w = w;
         }
 
-        public static Quaternion identity { get { return new Quaternion(0, 0, 0, 1); } }
+        public static Quaternion identity => new Quaternion(0, 0, 0, 1);
 
         public static Quaternion AngleAxis(float angle, Vector3 axis)
         {
@@ -231,9 +231,9 @@ namespace UnityEngine
             return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w > 0.999999f;
         }
 
-        public static bool operator !=(Quaternion a, Quaternion b) { return !(a == b); }
+        public static bool operator !=(Quaternion a, Quaternion b) => !(a == b);
 
-        public override bool Equals(object other) { return other is Quaternion q && x.Equals(q.x) && y.Equals(q.y) && z.Equals(q.z) && w.Equals(q.w); }
-        public override int GetHashCode() { return HashCode.Combine(x, y, z, w); }
+        public override bool Equals(object other) => other is Quaternion q && x.Equals(q.x) && y.Equals(q.y) && z.Equals(q.z) && w.Equals(q.w);
+        public override int GetHashCode() => HashCode.Combine(x, y, z, w);
     }
 }
