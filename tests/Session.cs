@@ -57,16 +57,17 @@ public sealed class Session : IDisposable
             .Select(p => (float.Parse(p[0], CultureInfo.InvariantCulture), float.Parse(p[1], CultureInfo.InvariantCulture))).ToList();
     }
 
-    /// <summary>Plays a round for about that long, each frame dragging the piece to the spot of the
-    /// screen farthest from every enemy, or onto the nearest bonus when chase is set.</summary>
-    public string Dodge(float seconds, bool chase = false)
+    /// <summary>Plays a round for about that long, or until the death or the text until, dragging the
+    /// piece to the spot of the screen farthest from every enemy, or onto a bonus when chase is set.</summary>
+    public string Dodge(float seconds, bool chase = false, string until = "Death (Sounds)")
     {
         int start = Log.Length;
         for (int frames = 0; frames < seconds * 60; frames += chase ? 3 : 2)
         {
             List<(float x, float y)> enemies = Where("Enemy");
             List<(float x, float y)> bonuses = chase ? Where("Bonus") : new List<(float x, float y)>();
-            if (Log.ToString(start, Log.Length - start).Contains("Death (Sounds)"))
+            string played = Log.ToString(start, Log.Length - start);
+            if (played.Contains("Death (Sounds)") || played.Contains(until))
             {
                 break;
             }
