@@ -261,4 +261,75 @@ public class GameTests
             Assert.Contains("Death (Sounds)", last);
         }
     }
+
+    [Fact]
+    public void AchievementsOnDeathDuringARoundAndForHoldingStillAndStayingClose()
+    {
+        string first = new GameRun().Play(GameRun.ToRound.Concat(new[] { "wait 6" }).ToArray());
+        Assert.Contains("[GameServices] achievement its_just_a_beginning: 10%", first);
+        Assert.Contains("[GameServices] achievement time_to_play: 100%", first);
+
+        using (Session game = InGame(Player().With("Multipliers", 8).With("iM", 3)))
+        {
+            game.Send("touch 540 285");
+            string round = game.Dodge(3.3f);
+            Assert.Contains("achievement not_bad: 100%", round);
+            Assert.Contains("achievement x_man: 100%", round);
+            Assert.DoesNotContain("achievement hell_yeah", round);
+        }
+        using (Session game = InGame(Player(3)))
+        {
+            game.Send("touch 540 285");
+            string moved = game.Send(Enumerable.Repeat(new[] { "move 150 1770", "move 930 150" }, 80).SelectMany(m => m).ToArray());
+            Assert.Contains("achievement slowpoke: 100%", moved);
+            Assert.DoesNotContain("petrified", moved);
+            moved = game.Send(Enumerable.Repeat(new[] { "move 150 1770", "move 930 150" }, 80).SelectMany(m => m).ToArray());
+            Assert.Contains("achievement petrified: 100%", moved);
+        }
+        using (Session game = InGame(Player()))
+        {
+            game.Send("touch 540 285");
+            string round = game.Dodge(25, keep: 600);
+            Assert.DoesNotContain("Death (Sounds)", round);
+            Assert.Contains("achievement duet: 100%", round);
+            Assert.Equal("1", GameRun.Pref(game.Send("prefs"), "DUET"));
+        }
+    }
+
+    [Fact]
+    public void DeathAchievementsChainOneAfterAnother()
+    {
+        using (Session game = InGame(Player()))
+        {
+            for (int death = 0; death < 10; death++)
+            {
+                game.Send("touch 540 285", "up", "wait 0.1", "click GameController Restart", "wait 0.1");
+            }
+            string log = game.Log.ToString();
+            Assert.Contains("achievement huh_too_simple: 100%", log);
+            Assert.Contains("achievement its_just_a_beginning: 100%", log);
+            // The tenth death fills the first step and, in the same check, starts the next.
+            Assert.Equal(1, GameRun.Count(log, "achievement play_hard_go_pro"));
+            Assert.True(log.IndexOf("achievement play_hard_go_pro: 2%") > log.IndexOf("achievement its_just_a_beginning: 100%"));
+            Assert.DoesNotContain("oh_god", log);
+        }
+    }
+
+    [Fact]
+    public void TutorialShowsToNewPlayersHidesOnATouchOrBackAndComesBackAfterIdling()
+    {
+        using (Session game = new Session(new GameRun()))
+        {
+            Assert.Contains("TutorialHeader: How to play", game.Send("wait 3", "show"));
+            Assert.DoesNotContain("TutorialHeader", game.Send("touch 900 1500", "up", "show"));
+            Assert.DoesNotContain("TutorialHeader", game.Send("wait 3.5", "show"));
+            Assert.Contains("TutorialHeader", game.Send("wait 1", "show"));
+            Assert.DoesNotContain("TutorialHeader", game.Send("key Escape", "show"));
+            // The toggle shows it only after a touch that missed the piece.
+            Assert.DoesNotContain("TutorialHeader", game.Send("click Tutorial TutorialToggle", "show"));
+            Assert.Contains("TutorialHeader", game.Send("touch 900 1500", "up", "click Tutorial TutorialToggle", "show"));
+            Assert.DoesNotContain("TutorialHeader", game.Send("click Tutorial TutorialToggle", "show"));
+        }
+        Assert.DoesNotContain("TutorialHeader", Player().Play("wait 3", "load Game", "wait 1", "show"));
+    }
 }

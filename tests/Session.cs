@@ -52,25 +52,33 @@ public sealed class Session : IDisposable
     /// <summary>Pixel positions of the shown colliders whose object's name starts with prefix.</summary>
     public List<(float x, float y)> Where(string prefix)
     {
-        return Send("show").Split('\n').Where(l => l.StartsWith(prefix) && l.Contains(" @ "))
+        return Positions(Send("show"), prefix);
+    }
+
+    static List<(float x, float y)> Positions(string shown, string prefix)
+    {
+        return shown.Split('\n').Where(l => l.StartsWith(prefix) && l.Contains(" @ "))
             .Select(l => l.Substring(l.IndexOf(" @ ") + 3).Trim().Split(','))
             .Select(p => (float.Parse(p[0], CultureInfo.InvariantCulture), float.Parse(p[1], CultureInfo.InvariantCulture))).ToList();
     }
 
     /// <summary>Plays a round for about that long, or until the death or the text until, dragging the
-    /// piece to the spot of the screen farthest from every enemy, or onto a bonus when chase is set.</summary>
-    public string Dodge(float seconds, bool chase = false, string until = "Death (Sounds)")
+    /// piece to the spot of the screen farthest from every enemy, or onto a bonus when chase is set,
+    /// or, with keep, to the safe spot nearest that many pixels from the enemy named Enemy.</summary>
+    public string Dodge(float seconds, bool chase = false, string until = "Death (Sounds)", float keep = 0)
     {
         int start = Log.Length;
-        for (int frames = 0; frames < seconds * 60; frames += chase ? 3 : 2)
+        for (int frames = 0; frames < seconds * 60; frames += 2)
         {
-            List<(float x, float y)> enemies = Where("Enemy");
-            List<(float x, float y)> bonuses = chase ? Where("Bonus") : new List<(float x, float y)>();
+            string shown = Send("show");
             string played = Log.ToString(start, Log.Length - start);
             if (played.Contains("Death (Sounds)") || played.Contains(until))
             {
                 break;
             }
+            List<(float x, float y)> enemies = Positions(shown, "Enemy");
+            List<(float x, float y)> main = Positions(shown, "Enemy ");
+            List<(float x, float y)> bonuses = chase ? Positions(shown, "Bonus") : new List<(float x, float y)>();
             (float x, float y) best = (540, 285);
             if (bonuses.Count > 0)
             {
@@ -78,12 +86,16 @@ public sealed class Session : IDisposable
             }
             else
             {
-                float far = -1;
+                float far = float.MinValue;
                 for (float x = 150; x <= 930; x += 130)
                 {
                     for (float y = 150; y <= 1770; y += 135)
                     {
                         float near = enemies.Select(e => (e.x - x) * (e.x - x) + (e.y - y) * (e.y - y)).DefaultIfEmpty(1e9f).Min();
+                        if (keep > 0 && main.Count > 0 && near > 300 * 300)
+                        {
+                            near = 1e9f - Math.Abs((float)Math.Sqrt((main[0].x - x) * (main[0].x - x) + (main[0].y - y) * (main[0].y - y)) - keep);
+                        }
                         if (near > far)
                         {
                             far = near;
