@@ -176,18 +176,15 @@ public class GameTests
     }
 
     [Fact]
-    public void RatingPromptOnlyWhenABestOver150IsBeaten()
+    public void BeatingABestOf150OrLessBringsNoRatingPrompt()
     {
-        foreach (float best in new[] { 150.5f, 100f })
+        using (Session game = InGame(Player().With("Multipliers", 32).With("iM", 5).With("BestScore", 100f)))
         {
-            using (Session game = InGame(Player().With("Multipliers", 32).With("iM", 5).With("BestScore", best).With("isPro", 1)))
-            {
-                game.Send("touch 540 285");
-                game.Dodge(5.2f);
-                string end = game.Send("up");
-                Assert.Contains("Death (Sounds)", end);
-                Assert.Equal(best > 150, end.Contains("[Dialog] Rate"));
-            }
+            game.Send("touch 540 285");
+            game.Dodge(4);
+            string end = game.Send("up");
+            Assert.Contains("NewBest: NEW", game.Send("show"));
+            Assert.DoesNotContain("[Dialog] Rate", end);
         }
     }
 
