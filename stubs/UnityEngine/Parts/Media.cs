@@ -22,13 +22,6 @@ namespace UnityEngine
             parameters[name] = value;
         }
 
-        /// <summary>The bool set under name; a trigger that was set reads true.</summary>
-        public bool GetBool(string name)
-        {
-            bool value;
-            return parameters.TryGetValue(name, out value) && value;
-        }
-
         protected internal override void CopyFrom(Component source)
         {
             base.CopyFrom(source);

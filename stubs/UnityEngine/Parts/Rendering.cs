@@ -70,8 +70,8 @@ namespace UnityEngine
     {
         List<Vector3> positions = new List<Vector3>();
 
-        public Color startColor { get; set; } = Color.white;
-        public Color endColor { get; set; } = Color.white;
+        Color startColor = Color.white;
+        Color endColor = Color.white;
 
         public void SetColors(Color start, Color end)
         {
@@ -86,11 +86,6 @@ namespace UnityEngine
                 positions.Add(Vector3.zero);
             }
             positions[index] = position;
-        }
-
-        public Vector3 GetPosition(int index)
-        {
-            return index < positions.Count ? positions[index] : Vector3.zero;
         }
 
         protected internal override void CopyFrom(Component source)
