@@ -38,7 +38,7 @@ public class GameTests
         Assert.Equal("3", GameRun.Pref(output, "iM"));
         Assert.Contains("[Animator] GameCanvas: Custom_Show", output);
         Assert.Equal(2, GameRun.Count(output, "[Scene] Game loaded"));
-        Assert.EndsWith("[Scene] Menu loaded", output.Substring(0, output.IndexOf("[Scene] Menu loaded", output.LastIndexOf("Game loaded")) + 19));
+        Assert.True(output.LastIndexOf("[Scene] Menu loaded") > output.LastIndexOf("[Scene] Game loaded"));
     }
 
     [Fact]
@@ -52,7 +52,7 @@ public class GameTests
             Assert.InRange(Score(round), 16 * 7.5f, 16 * 8.5f);
             var enemies = round.Split('\n').Where(l => l.StartsWith("Enemy")).ToList();
             Assert.Contains(enemies, l => l.StartsWith("EnemyClone(Clone) @"));
-            Assert.All(enemies.Select(l => l.Substring(l.IndexOf('@') + 2).Split(',').Select(float.Parse).ToArray()),
+            Assert.All(enemies.Select(l => l.Substring(l.IndexOf('@') + 2).Split(',').Select(int.Parse).ToArray()),
                 p => Assert.True(p[0] > -60 && p[0] < 1140 && p[1] > -60 && p[1] < 1980));
             Assert.Contains("Bonus(Clone) @", round);
         }
