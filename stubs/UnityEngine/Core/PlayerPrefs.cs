@@ -67,11 +67,6 @@ namespace UnityEngine
             Store[key] = value ?? "";
         }
 
-        public static bool HasKey(string key)
-        {
-            return Store.ContainsKey(key);
-        }
-
         public static void Save()
         {
             if (path == null)

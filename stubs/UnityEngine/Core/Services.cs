@@ -198,11 +198,6 @@ namespace UnityEngine
             Console.Out.WriteLine(message == null ? "Null" : message.ToString());
         }
 
-        public static void LogWarning(object message)
-        {
-            Log("[Warning] " + message);
-        }
-
         public static void LogError(object message)
         {
             Log("[Error] " + message);

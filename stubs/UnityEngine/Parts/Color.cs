@@ -25,10 +25,6 @@ namespace UnityEngine
         public static Color black => new Color(0, 0, 0, 1);
         public static Color white => new Color(1, 1, 1, 1);
         public static Color clear => new Color(0, 0, 0, 0);
-        public static Color red => new Color(1, 0, 0, 1);
-        public static Color green => new Color(0, 1, 0, 1);
-        public static Color blue => new Color(0, 0, 1, 1);
-        public static Color gray => new Color(0.5f, 0.5f, 0.5f, 1);
 
         /// <summary>From a to b by t, t clamped to 0..1.</summary>
         public static Color Lerp(Color a, Color b, float t)

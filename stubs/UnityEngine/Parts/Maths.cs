@@ -7,8 +7,6 @@ namespace UnityEngine
     {
         public static float Abs(float f) => Math.Abs(f);
         public static int Abs(int i) => Math.Abs(i);
-        public static float Min(float a, float b) => a < b ? a : b;
-        public static float Max(float a, float b) => a > b ? a : b;
 
         /// <summary>Halves go to the even neighbour, as in Unity.</summary>
         public static float Round(float f) => (float)Math.Round(f);

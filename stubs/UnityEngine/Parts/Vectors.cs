@@ -180,35 +180,6 @@ namespace UnityEngine
             return Euler(euler.x, euler.y, euler.z);
         }
 
-        /// <summary>The Euler angles in degrees, each from 0 to 360.</summary>
-        public Vector3 eulerAngles
-        {
-            get
-            {
-                double m12 = 2 * (y * z - w * x);
-                double ax, ay, az;
-                if (Math.Abs(m12) < 0.999999)
-                {
-                    ax = Math.Asin(-m12);
-                    ay = Math.Atan2(2 * (x * z + w * y), 1 - 2 * (x * x + y * y));
-                    az = Math.Atan2(2 * (x * y + w * z), 1 - 2 * (x * x + z * z));
-                }
-                else
-                {
-                    ax = m12 < 0 ? Math.PI / 2 : -Math.PI / 2;
-                    ay = Math.Atan2(-2 * (x * z - w * y), 1 - 2 * (y * y + z * z));
-                    az = 0;
-                }
-                return new Vector3(Degrees(ax), Degrees(ay), Degrees(az));
-            }
-        }
-
-        static float Degrees(double radians)
-        {
-            float d = (float)(radians * 180 / Math.PI) % 360;
-            return d < 0 ? d + 360 : d;
-        }
-
         public static Quaternion operator *(Quaternion a, Quaternion b)
         {
             return new Quaternion(
