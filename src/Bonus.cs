@@ -42,14 +42,10 @@ public class Bonus : MonoBehaviour {
 	public GameObject badBonusPS;
 
 	private static bool canCheckBadBonusToAch;
-	public static int BadBonusesToAch;
+	public static int BadBonusesToAch = 5;
 
 	// Use this for initialization
 	void Start () {
-		// These are static, so every new bonus resets the bad-bonus countdown shared by all
-		// bonuses.
-		BadBonusesToAch = 5;
-		canCheckBadBonusToAch = false;
 		changes = 0;
 		allParticles = GetComponentsInChildren<ParticleSystem> ();
 		sr = GetComponent<SpriteRenderer> ();
@@ -143,7 +139,6 @@ public class Bonus : MonoBehaviour {
 
 			if(currentState == States.Good){
 				soundController.TriggerPlaylistClip("Good Bonus");
-				GameObject.FindWithTag ("Player").GetComponent<CharacterControllerScript> ().XScore ();
 
 
 				ObscuredPrefs.SetInt("GoodBonusCount", ObscuredPrefs.GetInt("GoodBonusCount") + 1);
@@ -154,12 +149,12 @@ public class Bonus : MonoBehaviour {
 				GameObject temp = Instantiate (addText, transform.position, transform.rotation) as GameObject;
 
 
-				// The text shows +1 at multiplier 1 and +2 otherwise; this read follows the XScore
-				// call above.
+				// The text shows +1 at multiplier 1 and +2 otherwise, read before XScore raises it.
 				if (CharacterControllerScript.xScoreValue == 1)
 					temp.GetComponent<TextMeshPro> ().text = "+1";
 				else
 					temp.GetComponent<TextMeshPro> ().text = "+2";
+				GameObject.FindWithTag ("Player").GetComponent<CharacterControllerScript> ().XScore ();
 
 
 
@@ -186,6 +181,11 @@ public class Bonus : MonoBehaviour {
 
 
 
+				// The countdown starts once a bad bonus is hit at multiplier 32, before the halving,
+				// and continues on later bad hits until it reaches 0.
+				if(CharacterControllerScript.xScoreValue == 32 && BadBonusesToAch != 0){
+					canCheckBadBonusToAch = true;
+				}
 				GameObject.FindWithTag ("Player").GetComponent<CharacterControllerScript> ().XScoreDecrease ();
 
 
@@ -197,16 +197,11 @@ public class Bonus : MonoBehaviour {
 
 
 
-				// The countdown starts once a bad bonus is hit at multiplier 32 and continues on
-				// later bad hits until it reaches 0.
-				if(CharacterControllerScript.xScoreValue == 32 && BadBonusesToAch != 0){
-					canCheckBadBonusToAch = true;
-				}
 				if(canCheckBadBonusToAch && BadBonusesToAch != 0){
 					BadBonusesToAch--;
 				}
-				// Once the count reaches 0 it stays there until a good hit or a new bonus resets
-				// it, so each further bad hit submits the achievement again.
+				// Once the count reaches 0 it stays there until a good hit resets it, so each
+				// further bad hit submits the achievement again.
 				if(BadBonusesToAch == 0){
 					if(GameCenterManager.IsPlayerAuthenticated){
 						GameCenterManager.SubmitAchievement(100, "back_to_the_future", true);

@@ -204,15 +204,7 @@ public class CharacterControllerScript : MonoBehaviour
                         if (!ReviveTimerIsRunning)
                         {
                             transform.position = touchPoint;
-                            // Stillness is timed only until both stillness achievements are
-                            // stored. Each Moved frame adds time, and a Stationary frame resets
-                            // it.
-                            if (ObscuredPrefs.GetBool("NMS1") == false || ObscuredPrefs.GetBool("NMS2") == false)
-                            {
-                                NotMovedSeconds += Time.deltaTime;
-                                NotMovedSecondsCheck();
-                            }
-
+                            NotMovedSeconds = 0;
                         }
                     }
                 }
@@ -223,7 +215,14 @@ public class CharacterControllerScript : MonoBehaviour
                         if (!ReviveTimerIsRunning)
                         {
                             transform.position = touchPoint;
-                            NotMovedSeconds = 0;
+                            // Stillness is timed only until both stillness achievements are
+                            // stored. Each Stationary frame adds time, and a Moved frame resets
+                            // it.
+                            if (ObscuredPrefs.GetBool("NMS1") == false || ObscuredPrefs.GetBool("NMS2") == false)
+                            {
+                                NotMovedSeconds += Time.deltaTime;
+                                NotMovedSecondsCheck();
+                            }
                         }
                     }
 
@@ -692,8 +691,8 @@ public class CharacterControllerScript : MonoBehaviour
         {
             XScoreDecrease();
         }
-        gameController.GetComponent<GameController>().RecalculateX();
         ObscuredPrefs.SetInt("Multipliers", xScoreValue);
+        gameController.GetComponent<GameController>().RecalculateX();
         gameController.GetComponent<GameController>().ChangeMultiText();
         ObscuredPrefs.Save();
 

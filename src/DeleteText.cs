@@ -20,8 +20,8 @@ public class DeleteText : MonoBehaviour
         // Resets to the starting colour every frame, so the lerp below always starts from the
         // original colour and t alone sets the fade.
         text.color = txtColor;
-        // The object is only destroyed when the text's starting alpha is exactly zero.
-        if (txtColor.a != 0)
+        // The object is destroyed once the fade has run for its whole duration.
+        if (t < 1f)
         {
             text.color = Color.Lerp(text.color, new Color(0, 0, 0, 0), t);
             if (t < 1f)

@@ -65,8 +65,9 @@ public class GameController : MonoBehaviour
         // the earlier one is kept only when strictly closer.
         int closest = multipliers.Aggregate((x, y) => Math.Abs(x - a) < Math.Abs(y - a) ? x : y);
         int x1 = multipliers.IndexOf(closest);
-        // Only changes anything when the stored value is not in the list. It then steps one entry
-        // lower if the nearest one is at or above BiggestX, and saves the result.
+        // Only changes the value when the stored one is not in the list. It then steps one entry
+        // lower if the nearest one is at or above BiggestX, and saves the result. The index that
+        // labels the next round is saved either way.
         if (!multipliers.Contains(a))
         {
             if (x1 > 0 && closest >= ObscuredPrefs.GetInt("BiggestX"))
@@ -75,9 +76,9 @@ public class GameController : MonoBehaviour
             }
             multiplierText.text = "x" + multipliers[x1];
             CharacterControllerScript.xScoreValue = multipliers[x1];
-            ObscuredPrefs.SetInt("iM", x1);
             ObscuredPrefs.SetInt("Multipliers", multipliers[x1]);
         }
+        ObscuredPrefs.SetInt("iM", x1);
     }
 
     // Use this for initialization

@@ -107,6 +107,7 @@ public class MenuColorsController : MonoBehaviour {
 		ObscuredPrefs.SetInt ("iE", iE);
 		ObscuredPrefs.SetInt ("iP", iP);
 		ObscuredPrefs.SetInt ("iM", iM);
+		ObscuredPrefs.SetInt ("Multipliers", multipliers[iM]);
 		ObscuredPrefs.SetColor ("PlayerColor", playerColors [iP]);
 		ObscuredPrefs.SetColor ("EnemyColor", enemyColors [iE]);
 		//invert if needed

@@ -79,9 +79,8 @@ public class MenuController : MonoBehaviour
         UpdateTexts();
 
         TimeSpan ts = TimeSpan.FromSeconds(ObscuredPrefs.GetFloat("GameTime"));
-        // TimeSpan.Hours wraps at 24 and days are not shown, so 90000 seconds (25 h) displays as
-        // "01 00 00".
-        string time = string.Format("{0:D2} {1:D2} {2:D2}", ts.Hours, ts.Minutes, ts.Seconds);
+        // Whole hours, so 90000 seconds (25 h) displays as "25 00 00".
+        string time = string.Format("{0:D2} {1:D2} {2:D2}", (int)ts.TotalHours, ts.Minutes, ts.Seconds);
         
         gametime.text = time;
         
@@ -137,7 +136,8 @@ public class MenuController : MonoBehaviour
         switch (result)
         {
             case MNDialogResult.YES:
-                // Ends the process at once. Nothing is saved here first.
+                // Saves the prefs, then ends the process at once.
+                ObscuredPrefs.Save();
                 System.Diagnostics.Process.GetCurrentProcess().Kill();
                 break;
             case MNDialogResult.NO:

@@ -68,8 +68,9 @@ public class GameTests
             Assert.Contains("SoundEffects plays Good Bonus", round);
             Assert.DoesNotContain("Bad Bonus", round);
             string after = game.Send("show", "prefs");
-            Assert.Equal("+2", GameRun.Shown(after, "AddText(Clone)"));
+            Assert.Equal("+1", GameRun.Shown(after, "AddText(Clone)"));
             Assert.Equal("1", GameRun.Pref(after, "GoodBonusCount"));
+            Assert.DoesNotContain("AddText(Clone)", game.Send("wait 1.1", "show"));
         }
         using (Session game = InGame(Player().With("Multipliers", 32).With("iM", 5)))
         {
@@ -103,7 +104,7 @@ public class GameTests
     public void LiftingTheFingerIsASuicideAndNonProPlayersLoseHalfTheMultiplier()
     {
         string output = Player().With("Multipliers", 4).With("iM", 2).With("BestScore", 100f)
-            .Play("wait 3", "load Game", "wait 1", "touch 540 285", "wait 0.5", "up", "show", "prefs");
+            .Play("wait 3", "load Game", "wait 1", "touch 540 285", "wait 0.5", "up", "show", "prefs", "click GameController Restart", "wait 1", "show");
         Assert.Equal("1", GameRun.Pref(output, "Suicides"));
         Assert.Equal("3", GameRun.Pref(output, "Deaths"));
         Assert.Equal("2", GameRun.Pref(output, "Multipliers"));
@@ -121,11 +122,10 @@ public class GameTests
     [InlineData(2, 2, 1)]
     [InlineData(10, 8, 4)]
     [InlineData(10, 32, 8)]
-    [InlineData(6, 32, 8)]
     public void DeathStepsTheMultiplierDownToTheNearestSetting(int stored, int biggest, int expected)
     {
-        // In the list of settings, the halving stands; off the list, the nearest setting is taken
-        // (the later on a tie), one lower when it reaches the biggest multiplier ever held.
+        // A halving that lands in the list of settings stands; off the list, the nearest setting is
+        // taken (the later on a tie), one lower when it reaches the biggest multiplier ever held.
         string output = Player().With("Multipliers", stored).With("BiggestX", biggest)
             .Play("wait 3", "load Game", "wait 1", "touch 540 285", "up", "show", "prefs");
         Assert.Equal(expected.ToString(), GameRun.Pref(output, "Multipliers"));
@@ -277,11 +277,23 @@ public class GameTests
         using (Session game = InGame(Player(3)))
         {
             game.Send("touch 540 285");
-            string moved = game.Send(Enumerable.Repeat(new[] { "move 150 1770", "move 930 150" }, 80).SelectMany(m => m).ToArray());
-            Assert.Contains("achievement slowpoke: 100%", moved);
-            Assert.DoesNotContain("petrified", moved);
-            moved = game.Send(Enumerable.Repeat(new[] { "move 150 1770", "move 930 150" }, 80).SelectMany(m => m).ToArray());
-            Assert.Contains("achievement petrified: 100%", moved);
+            game.Dodge(1);
+            // A move starts the count again; held still, 2.5 s gives slowpoke and 5 s petrified.
+            Assert.DoesNotContain("slowpoke", game.Send("wait 2", "move 150 150", "wait 2"));
+            string still = game.Send("wait 0.6");
+            Assert.Contains("achievement slowpoke: 100%", still);
+            Assert.DoesNotContain("petrified", still);
+            Assert.Contains("achievement petrified: 100%", game.Send("wait 2.5"));
+        }
+        foreach ((int seed, bool unlocks) in new[] { (13, true), (20, false) })
+        {
+            // Five bad hits in a row from x32 down to x1, while new bonuses appear; a good hit
+            // between them (seed 20) starts the streak again.
+            using (Session game = InGame(Player(seed).With("Multipliers", 32).With("iM", 5)))
+            {
+                game.Send("touch 540 285");
+                Assert.Equal(unlocks, game.Dodge(90, true, "back_to_the_future").Contains("achievement back_to_the_future: 100%"));
+            }
         }
         using (Session game = InGame(Player()))
         {

@@ -67,7 +67,7 @@ public class LaunchTests
     [Fact]
     public void MusicFollowsTheSceneAtTheStoredVolumesAndTheMultiplier()
     {
-        GameRun run = new GameRun().With("Music", -3f).With("Sound", -1.5f).With("Multipliers", 8).With("Runs", 1);
+        GameRun run = new GameRun().With("Music", -3f).With("Sound", -1.5f).With("Multipliers", 8).With("Runs", 1).With("BestScore", 1f);
         string output = run.Play("wait 3", "load Game", "wait 1", "load Credits", "wait 1");
         Assert.Contains("[AudioSource] MusicSource plays menu at volume 0.5", output);
         Assert.Contains("[MasterAudio] SoundEffects volume 0.75", output);

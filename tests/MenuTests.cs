@@ -28,10 +28,10 @@ public class MenuTests
     }
 
     [Fact]
-    public void GameTimePastADayShowsOnlyTheHoursOfTheDay()
+    public void GameTimePastADayShowsTheWholeHours()
     {
         string output = Returning().With("GameTime", 90000f).Play("wait 3", "show");
-        Assert.Equal("01 00 00", GameRun.Shown(output, "GameTime"));
+        Assert.Equal("25 00 00", GameRun.Shown(output, "GameTime"));
     }
 
     [Fact]
@@ -87,10 +87,11 @@ public class MenuTests
             Assert.Contains("scene: Menu", menu.Send("answer no", "show"));
         }
         GameRun run = Returning();
-        string output = run.Play("wait 3", "key Escape", "answer yes", "show");
-        Assert.Contains("[Dialog] Exit answered yes", output);
+        string output = run.Play("wait 3", "click MenuController ChangeLanguage", "key Escape", "answer yes", "show");
+        Assert.Contains("[Dialog] Salir answered yes", output);
         Assert.DoesNotContain("scene: Menu", output);
         Assert.NotEqual(0, run.ExitCode);
+        Assert.Equal("es", GameRun.Pref(run.Play("prefs"), "CurrentLanguage"));
     }
 
     [Fact]
@@ -124,11 +125,12 @@ public class MenuTests
         string enemyColor = GameRun.Pref(output, "EnemyColor");
         Assert.NotEqual("1;0.15686275;0.29411766;1", enemyColor);
 
-        string reset = Returning().With("iE", 1).With("Inverted", 1).Play("wait 3", "click Settings ResetToDefaults", "show", "prefs");
+        string reset = Returning().With("iE", 1).With("Inverted", 1).With("Multipliers", 4).With("iM", 2).Play("wait 3", "click Settings ResetToDefaults", "show", "prefs");
         Assert.Equal("0", GameRun.Pref(reset, "iE"));
         Assert.Equal("0", GameRun.Pref(reset, "Inverted"));
         Assert.Equal("1;0.15686275;0.29411766;1", GameRun.Pref(reset, "EnemyColor"));
         Assert.Equal("x1", GameRun.Shown(reset, "MultiplierText"));
+        Assert.Equal("1", GameRun.Pref(reset, "Multipliers"));
     }
 
     [Fact]

@@ -63,8 +63,9 @@ public sealed class Session : IDisposable
     }
 
     /// <summary>Plays a round for about that long, or until the death or the text until, dragging the
-    /// piece to the spot of the screen farthest from every enemy, or onto a bonus when chase is set,
-    /// or, with keep, to the safe spot nearest that many pixels from the enemy named Enemy.</summary>
+    /// piece to the spot of the screen farthest from every enemy, or, when chase is set, onto a bonus
+    /// at least 250 pixels from every enemy, or, with keep, to the safe spot nearest that many pixels
+    /// from the enemy named Enemy.</summary>
     public string Dodge(float seconds, bool chase = false, string until = "Death (Sounds)", float keep = 0)
     {
         int start = Log.Length;
@@ -78,7 +79,8 @@ public sealed class Session : IDisposable
             }
             List<(float x, float y)> enemies = Positions(shown, "Enemy");
             List<(float x, float y)> main = Positions(shown, "Enemy ");
-            List<(float x, float y)> bonuses = chase ? Positions(shown, "Bonus") : new List<(float x, float y)>();
+            List<(float x, float y)> bonuses = chase ? Positions(shown, "Bonus")
+                .Where(b => enemies.All(e => (e.x - b.x) * (e.x - b.x) + (e.y - b.y) * (e.y - b.y) > 250 * 250)).ToList() : new List<(float x, float y)>();
             (float x, float y) best = (540, 285);
             if (bonuses.Count > 0)
             {
