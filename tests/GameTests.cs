@@ -47,9 +47,10 @@ public class GameTests
         using (Session game = InGame(Player().With("Multipliers", 16).With("iM", 4)))
         {
             game.Send("touch 540 285");
-            string round = game.Dodge(8);
+            string round = game.Dodge(8, keep: 600);
             Assert.DoesNotContain("Death (Sounds)", round);
             Assert.InRange(Score(round), 16 * 7.5f, 16 * 8.5f);
+            round += game.Dodge(72, keep: 600); // some 72 s in, a bonus spawned on the enemy near a corner pushes it into a wall
             var enemies = round.Split('\n').Where(l => l.StartsWith("Enemy")).ToList();
             Assert.Contains(enemies, l => l.StartsWith("EnemyClone(Clone) @"));
             Assert.All(enemies.Select(l => l.Substring(l.IndexOf('@') + 2).Split(',').Select(int.Parse).ToArray()),
@@ -135,7 +136,7 @@ public class GameTests
     [Fact]
     public void EachBonusStepsTheMultiplierUpOrDownByTheRules()
     {
-        using (Session game = InGame(Player(2).With("Multipliers", 10).With("iM", 3)))
+        using (Session game = InGame(Player(3).With("Multipliers", 10).With("iM", 3)))
         {
             game.Send("touch 540 285");
             string round = game.Dodge(40, chase: true);

@@ -103,10 +103,10 @@ namespace UnityEngine
         /// One physics step (the frame loop calls it after each FixedUpdate). Moves each active
         /// non-kinematic body by velocity x dt, in sub-steps of at most 0.1 units so nothing passes
         /// through a thin shape. After each sub-step, every pair of active colliders on different
-        /// objects, at least one with a non-kinematic body, that has just begun to overlap: the
-        /// moving body is pushed out along the contact normal and its velocity reflected if it moves
-        /// into the other (two moving bodies: half the push each, both reflected), then both objects
-        /// get OnCollisionEnter2D.
+        /// objects, at least one with a non-kinematic body, that overlap: the moving body is pushed
+        /// out along the contact normal and its velocity reflected if it moves into the other (two
+        /// moving bodies: half the push each, both reflected), then, if the pair has just begun to
+        /// overlap, both objects get OnCollisionEnter2D.
         /// </summary>
         public static void Step(float dt)
         {
@@ -180,10 +180,6 @@ namespace UnityEngine
                         continue;
                     }
                     now.Add((a, b));
-                    if (touching.Contains((a, b)) || touching.Contains((b, a)))
-                    {
-                        continue;
-                    }
                     Vector2 va = ra != null ? ra.velocity : Vector2.zero;
                     Vector2 vb = rb != null ? rb.velocity : Vector2.zero;
                     float share = ra != null && rb != null ? 0.5f : 1;
@@ -195,8 +191,11 @@ namespace UnityEngine
                     {
                         Bounce(rb, normal, depth * share);
                     }
-                    messages.Add((a.gameObject, new Collision2D(b.gameObject, vb - va)));
-                    messages.Add((b.gameObject, new Collision2D(a.gameObject, va - vb)));
+                    if (!touching.Contains((a, b)) && !touching.Contains((b, a)))
+                    {
+                        messages.Add((a.gameObject, new Collision2D(b.gameObject, vb - va)));
+                        messages.Add((b.gameObject, new Collision2D(a.gameObject, va - vb)));
+                    }
                 }
             }
             touching = now;
