@@ -70,6 +70,7 @@ public class LaunchTests
         GameRun run = new GameRun().With("Music", -3f).With("Sound", -1.5f).With("Multipliers", 8).With("Runs", 1);
         string output = run.Play("wait 3", "load Game", "wait 1", "load Credits", "wait 1");
         Assert.Contains("[AudioSource] MusicSource plays menu at volume 0.5", output);
+        Assert.Contains("MusicController plays Main Theme (Menu)", output);
         Assert.Contains("[MasterAudio] SoundEffects volume 0.75", output);
         Assert.Contains("[AudioSource] MusicSource plays game at volume 0.5", output);
         Assert.Contains("(Two)", output);

@@ -12,8 +12,8 @@ namespace DarkTonic.MasterAudio
     }
 
     /// <summary>
-    /// The playlist named startPlaylistName (else the first) is current from the start, with no clip
-    /// playing until a call starts one. Volume fades run in Update.
+    /// The playlist named startPlaylistName (else the first) is current from the start, and its first
+    /// clip starts at Start, as the plug-in's default does. Volume fades run in Update.
     /// </summary>
     public class PlaylistController : MonoBehaviour
     {
@@ -26,7 +26,11 @@ namespace DarkTonic.MasterAudio
         bool playing;
         float volume = 1, logged = 1, fadeFrom, fadeTo, fadeTime, fadeLeft;
 
-        void Awake() { EnsureCurrent(); }
+        void Start()
+        {
+            EnsureCurrent();
+            Play(0);
+        }
 
         public Playlist CurrentPlaylist { get { EnsureCurrent(); return current; } }
         public string PlaylistName { get { EnsureCurrent(); return current == null ? null : current.playlistName; } }
