@@ -107,6 +107,7 @@ public class ServicesTests
         using (Session game = GameTests.InGame(GameTests.Player().With("BestScore", 12.34f)))
         {
             Assert.Contains("face cam permission asked", game.Send("click Everyplay FaceCam"));
+            Assert.DoesNotContain("session started", game.Send("answer no", "click GameController Restart", "wait 0.2", "click Everyplay FaceCam"));
             string granted = game.Send("answer yes");
             Assert.Contains("granted", granted);
             Assert.Contains("face cam session started", granted);

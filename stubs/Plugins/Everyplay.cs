@@ -10,7 +10,7 @@ public static class Everyplay
     public static event Action RecordingStopped;
     public static event Action<bool> FaceCamRecordingPermission;
 
-    static bool recording, paused, faceCam;
+    static bool recording, paused, faceCam, faceCamPermitted;
     static readonly Dictionary<string, object> metadata = new Dictionary<string, object>();
 
     public static bool IsRecordingSupported() { return true; }
@@ -55,7 +55,15 @@ public static class Everyplay
         }
     }
 
-    public static void FaceCamStartSession() { SetFaceCam(true); }
+    /// <summary>Starts a session only once the face cam permission was granted.</summary>
+    public static void FaceCamStartSession()
+    {
+        if (faceCamPermitted)
+        {
+            SetFaceCam(true);
+        }
+    }
+
     public static void FaceCamStopSession() { SetFaceCam(false); }
 
     static void SetFaceCam(bool on)
@@ -83,6 +91,7 @@ public static class Everyplay
         Debug.Log("[Everyplay] face cam permission asked (yes/no)");
         HostControls.Wait(choice =>
         {
+            faceCamPermitted = choice == "yes";
             Debug.Log("[Everyplay] face cam permission " + (choice == "yes" ? "granted" : "denied"));
             FaceCamRecordingPermission?.Invoke(choice == "yes");
         }, "yes", "no");
