@@ -39,6 +39,13 @@ static class GameScene
         SceneKit.Particles("Spark", sparks.transform);
         sparks.AddComponent<RandomColor>();
 
+        // The canvas (its Animator plays the panels: iAP, Everyplay, Custom) and the recording object
+        // come before the piece: their Starts collect the share buttons under DeathUI, which the
+        // piece's Start then hides.
+        GameObject canvas = SceneKit.Make("GameCanvas");
+        Animator canvasAnimator = canvas.AddComponent<Animator>();
+        GameObject everyplay = SceneKit.Make("Everyplay");
+
         // The piece. No Rigidbody2D: it is moved by the finger, and the enemy's body collides with it.
         GameObject player = SceneKit.Make("Player", null, 0, -4.5f, "Player");
         player.transform.localScale = new Vector3(0.6f, 0.6f, 1);
@@ -73,9 +80,7 @@ static class GameScene
         blink.dial = dial.transform;
         bonusText.SetActive(false);
 
-        // The canvas: its Animator plays the panels (iAP, Everyplay, Custom).
-        GameObject canvas = SceneKit.Make("GameCanvas");
-        Animator canvasAnimator = canvas.AddComponent<Animator>();
+        // On the canvas: the death fade, the HUD, and DeathUI, active as built (the piece hides it).
         Image deathFade = SceneKit.Make("DeathFade", canvas.transform).AddComponent<Image>();
         deathFade.color = new Color(0, 0, 0, 0);
 
@@ -102,7 +107,6 @@ static class GameScene
         {
             UiButton(name, social.transform, "NoColor");
         }
-        deathUI.SetActive(false);
 
         // The revive offer: countdown, credits, Continue and Lose.
         GameObject preDeathUI = SceneKit.Make("PreDeathUI", canvas.transform);
@@ -118,7 +122,6 @@ static class GameScene
         reviveClock.SetActive(false);
 
         // Recording panel and its watch panel; the canvas closes the watch panel.
-        GameObject everyplay = SceneKit.Make("Everyplay");
         EveryplayFaceCamSettings faceCam = everyplay.AddComponent<EveryplayFaceCamSettings>();
         GameObject everyplayPanel = SceneKit.Make("EveryplayPanel", everyplay.transform);
         GameObject everyplayHint = SceneKit.Sprite("EveryplayHint", everyplayPanel.transform).gameObject;

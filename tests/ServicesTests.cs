@@ -1,4 +1,6 @@
 using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>Jobs 21 to 28: purchases, ads, sharing, the rating prompt, More Apps, recording, the credits
@@ -121,6 +123,19 @@ public class ServicesTests
             Assert.DoesNotContain("recording started", game.Send("touch 540 285", "wait 0.2"));
             game.Send("up", "click GameController Restart", "wait 0.2", "click Everyplay AudioOnly");
             Assert.Contains("recording started", game.Send("touch 540 285"));
+        }
+        // In this process (`show` prints no button state): EveryPlayStop locks the four share buttons, either way out frees them.
+        Player.RegisterScene("Preloader", 0, Scenes.Preloader);
+        Player.RegisterScene("Game", 2, GameScene.Build);
+        Application.LoadLevel("Preloader");
+        Player.Run(3);
+        Button[] share = ((Button[])Resources.FindObjectsOfTypeAll(typeof(Button))).Where(b => b.tag == "NoColor").ToArray();
+        foreach ((string name, string unlock) in new[] { ("GameCanvas", "HideEveryplayWatchUI"), ("Everyplay", "ShareEveryplay") })
+        {
+            GameObject.Find("GameCanvas").SendMessage("EveryPlayStop");
+            Assert.Equal(4, share.Count(b => !b.interactable));
+            GameObject.Find(name).SendMessage(unlock);
+            Assert.Equal(4, share.Count(b => b.interactable));
         }
     }
 
