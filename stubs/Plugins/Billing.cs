@@ -17,9 +17,6 @@ public class UM_InAppPurchaseManager : SA_Singleton<UM_InAppPurchaseManager>
     public static event Action<UM_BillingConnectionResult> OnBillingConnectFinishedAction;
     public static event Action<UM_PurchaseResult> OnPurchaseFlowFinishedAction;
 
-    /// <summary>Only a test sets this, to make purchases answer paid; the host never does.</summary>
-    public static bool AnswerPaidForTests;
-
     static bool inited;
 
     public bool IsInited
@@ -45,9 +42,8 @@ public class UM_InAppPurchaseManager : SA_Singleton<UM_InAppPurchaseManager>
         Debug.Log("[Billing] purchase " + productId);
         Player.Later(() =>
         {
-            bool paid = AnswerPaidForTests;
-            Debug.Log("[Billing] " + productId + (paid ? " paid" : " not paid"));
-            OnPurchaseFlowFinishedAction?.Invoke(new UM_PurchaseResult { isSuccess = paid });
+            Debug.Log("[Billing] " + productId + " not paid");
+            OnPurchaseFlowFinishedAction?.Invoke(new UM_PurchaseResult { isSuccess = false });
         });
     }
 }
