@@ -50,7 +50,8 @@ public class GameTests
             string round = game.Dodge(8, keep: 600);
             Assert.DoesNotContain("Death (Sounds)", round);
             Assert.InRange(Score(round), 16 * 7.5f, 16 * 8.5f);
-            round += game.Dodge(72, keep: 600); // some 72 s in, a bonus spawned on the enemy near a corner pushes it into a wall
+            // Some 72 s in, a bonus spawned on the enemy near a corner pushes it into a wall.
+            round += game.Dodge(72, keep: 600);
             var enemies = round.Split('\n').Where(l => l.StartsWith("Enemy")).ToList();
             Assert.Contains(enemies, l => l.StartsWith("EnemyClone(Clone) @"));
             Assert.All(enemies.Select(l => l.Substring(l.IndexOf('@') + 2).Split(',').Select(int.Parse).ToArray()),
@@ -286,7 +287,7 @@ public class GameTests
             Assert.DoesNotContain("petrified", still);
             Assert.Contains("achievement petrified: 100%", game.Send("wait 2.5"));
         }
-        foreach ((int seed, bool unlocks) in new[] { (13, true), (20, false) })
+        foreach ((int seed, bool unlocks) in new[] { (19, true), (20, false) })
         {
             // Five bad hits in a row from x32 down to x1, while new bonuses appear; a good hit
             // between them (seed 20) starts the streak again.

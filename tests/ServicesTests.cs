@@ -124,7 +124,8 @@ public class ServicesTests
             game.Send("up", "click GameController Restart", "wait 0.2", "click Everyplay AudioOnly");
             Assert.Contains("recording started", game.Send("touch 540 285"));
         }
-        // In this process (`show` prints no button state): EveryPlayStop locks the four share buttons, either way out frees them.
+        // In this process (`show` prints no button state): EveryPlayStop locks the four share
+        // buttons, and either way out frees them.
         Player.RegisterScene("Preloader", 0, Scenes.Preloader);
         Player.RegisterScene("Game", 2, GameScene.Build);
         Application.LoadLevel("Preloader");
