@@ -21,11 +21,11 @@ static class GameScene
         // Camera: shakes on wall hits; CameraSides builds the walls at the view's edges.
         Camera camera = SceneKit.MainCamera();
         camera.backgroundColor = Color.black;
-        // ScreenShaker's spring is stepped without dt: its defaults (6, 200) diverge at 0.02 s
-        // steps, so the scene sets a spring that settles in about half a second.
+        // A stiff, well-damped spring (per second) that settles in about half a second: the walls
+        // are the camera's children and shake with it.
         ScreenShaker shaker = camera.gameObject.AddComponent<ScreenShaker>();
-        shaker.Drag = 0.3f;
-        shaker.Elasticity = 5;
+        shaker.Drag = 15;
+        shaker.Elasticity = 250;
         CameraSides sides = camera.gameObject.AddComponent<CameraSides>();
         sides.material = SceneKit.Placeholder<PhysicsMaterial2D>("Bounce");
         sides.colDepth = 4;

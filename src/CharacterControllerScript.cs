@@ -363,15 +363,12 @@ public class CharacterControllerScript : MonoBehaviour
             ObscuredPrefs.SetInt("BiggestX", xScoreValue);
         }
 
-        // Enemy speed is recomputed here only when the new value passes biggestXScoreValue.
+        // biggestXScoreValue keeps the round's peak; enemy speed follows every new value.
         if (xScoreValue > biggestXScoreValue)
-        {
-            ChangeEnemySpeed();
-        }
-        else
         {
             biggestXScoreValue = xScoreValue;
         }
+        ChangeEnemySpeed();
     }
 
 

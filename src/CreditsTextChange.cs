@@ -16,13 +16,13 @@ public class CreditsTextChange : MonoBehaviour
     {
         LerpAlpha();
         // Alpha below 5 out of 255 counts as faded out. The flag makes the text change only once
-        // per fade-out, and any frame above the threshold re-arms it.
+        // per fade-out, and only a frame above the threshold re-arms it.
         if (titleText.color.a * 255 < 5 && canChangeText)
         {
             ChangeText();
             canChangeText = false;
         }
-        else
+        else if (titleText.color.a * 255 >= 5)
         {
             canChangeText = true;
         }

@@ -39,9 +39,9 @@ public class EnemyController : MonoBehaviour
             if (velocity.y < MinimumVerticalMovement && velocity.y > -MinimumVerticalMovement)
             {
                 velocity.y = velocity.y < 0 ? -MinimumVerticalMovement : MinimumVerticalMovement;
-                // x is set to 1 minus the minimum instead of a normalized value. The speed clamp
-                // below re-normalizes the length anyway.
+                // x is set to 1 minus the minimum, then the direction is made unit length again.
                 velocity.x = velocity.x < 0 ? -1f + MinimumVerticalMovement : 1f - MinimumVerticalMovement;
+                velocity.Normalize();
                 GetComponent<Rigidbody2D>().velocity = velocity * speed;
             }
 

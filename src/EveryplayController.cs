@@ -42,7 +42,7 @@ public class EveryplayController : MonoBehaviour
         Everyplay.FaceCamRecordingPermission -= FaceCamRecordingPermission;
         faceCamPermissionGranted = granted;
 
-        if (startFaceCamWhenPermissionGranted)
+        if (startFaceCamWhenPermissionGranted && granted)
         {
             Everyplay.FaceCamStartSession();
 

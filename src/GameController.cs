@@ -171,6 +171,12 @@ public class GameController : MonoBehaviour
         ObscuredPrefs.SetBool("CanSignIn", false);
     }
 
+    void OnDestroy()
+    {
+        UM_GameServiceManager.OnPlayerConnected -= OnPlayerConnected;
+        UM_GameServiceManager.OnPlayerDisconnected -= OnPlayerDisconnected;
+    }
+
     public void Invert()
     {
         foreach (TextMeshPro tx in texts)
@@ -203,7 +209,7 @@ public class GameController : MonoBehaviour
     {
         // Back or Escape returns to the menu only when not playing, no purchase is blocking exit,
         // and no ad is showing.
-        if (Input.GetKey(KeyCode.Escape) && canExit && !CharacterControllerScript.gameIsRunning && IAPBase.canExit && !AdsController.adIsShown)
+        if (Input.GetKeyDown(KeyCode.Escape) && canExit && !CharacterControllerScript.gameIsRunning && IAPBase.canExit && !AdsController.adIsShown)
         {
             GoMenu();
         }

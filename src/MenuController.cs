@@ -110,6 +110,12 @@ public class MenuController : MonoBehaviour
     {
         ObscuredPrefs.SetBool("CanSignIn", false);
     }
+
+    void OnDestroy()
+    {
+        UM_GameServiceManager.OnPlayerConnected -= OnPlayerConnected;
+        UM_GameServiceManager.OnPlayerDisconnected -= OnPlayerDisconnected;
+    }
 	
 	void Update ()
     {

@@ -25,8 +25,13 @@ public class NotificationsController : MonoBehaviour
         UM_NotificationController.instance.CancelAllLocalNotifications();
     }
     
-    void OnApplicationPause()
+    void OnApplicationPause(bool pauseStatus)
     {
+        // Called with false on the way back too: only going to the background schedules them.
+        if (!pauseStatus)
+        {
+            return;
+        }
         // 86400 s is one day, so the reminders fire after 1, 7 and 28 days.
         UM_NotificationController.instance.ScheduleLocalNotification("Finger Dodge", push_1, 86400);
         UM_NotificationController.instance.ScheduleLocalNotification("Finger Dodge", push_2, 86400 * 7);

@@ -22,9 +22,9 @@ public class ScreenShaker : MonoBehaviour
 	
 	void FixedUpdate () 
     {
-        // Damped spring: Elasticity pulls back, Drag bleeds off velocity.
-        velocity.x -= position.x * Elasticity + velocity.x * Drag;
-        velocity.y -= position.y * Elasticity + velocity.y * Drag;
+        // Damped spring: Elasticity pulls back, Drag bleeds off velocity, both per second.
+        velocity.x -= (position.x * Elasticity + velocity.x * Drag) * Time.deltaTime;
+        velocity.y -= (position.y * Elasticity + velocity.y * Drag) * Time.deltaTime;
         
         position.x += velocity.x * Time.deltaTime;
         position.y += velocity.y * Time.deltaTime;

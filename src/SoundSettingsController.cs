@@ -111,7 +111,7 @@ public class SoundSettingsController : MonoBehaviour
                 }
                 
             }
-            if (Input.GetTouch(0).phase == TouchPhase.Ended)
+            if (Input.GetTouch(0).phase == TouchPhase.Ended || Input.GetTouch(0).phase == TouchPhase.Canceled)
             {
 
                 if (canDrag)

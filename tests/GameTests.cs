@@ -164,6 +164,29 @@ public class GameTests
         }
     }
 
+    [Fact]
+    public void AGoodBonusBelowThePeakStillSetsTheEnemySpeedOfTheNewMultiplier()
+    {
+        // In this process (`show` prints no speed): past the tutorial, from x4, a bad bonus and
+        // then a good one.
+        UnityEngine.Player.PrefsPath = new GameRun().Prefs;
+        UnityEngine.Player.RegisterScene("Preloader", 0, Scenes.Preloader);
+        UnityEngine.Player.RegisterScene("Game", 2, GameScene.Build);
+        UnityEngine.Application.LoadLevel("Preloader");
+        UnityEngine.Player.Run(3);
+        CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("Deaths", 3);
+        CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("Multipliers", 4);
+        UnityEngine.Application.LoadLevel("Game");
+        UnityEngine.Player.Run(1);
+        CharacterControllerScript piece = UnityEngine.GameObject.FindWithTag("Player").GetComponent<CharacterControllerScript>();
+        EnemyController enemy = UnityEngine.GameObject.Find("Enemy").GetComponent<EnemyController>();
+        float atX4 = enemy.maxSpeed;
+        piece.XScoreDecrease();
+        Assert.True(enemy.maxSpeed < atX4);
+        piece.XScore();
+        Assert.Equal(atX4, enemy.maxSpeed);
+    }
+
     [Theory]
     [InlineData(9, true, false)]
     [InlineData(10, false, false)]
@@ -213,6 +236,8 @@ public class GameTests
             Assert.Equal("2", GameRun.Pref(revived, "Credits"));
             string resumed = game.Send("touch 540 285", "wait 0.2", "show");
             Assert.True(Score(resumed) > Score(offer));
+            // The offer came before the first bonus: bonuses still come after the revive.
+            Assert.Contains("Bonus(Clone) @", game.Dodge(20));
         }
         using (Session game = ReviveOffered(Player().With("Credits", 0)))
         {

@@ -108,7 +108,7 @@ namespace UnityEngine
             Input.next = new Touch { position = pixel, phase = phase };
         }
 
-        /// <summary>Down (GetKey) during the next frame, up the frame after (GetKeyUp on that frame only).</summary>
+        /// <summary>Down (GetKeyDown) during the next frame, up the frame after (GetKeyUp on that frame only).</summary>
         public static void PressKey(KeyCode key)
         {
             Input.pressed.Add(key);

@@ -107,7 +107,8 @@ namespace UnityEngine
 
         public static Touch[] touches { get { return touch.HasValue ? new[] { touch.Value } : new Touch[0]; } }
 
-        public static bool GetKey(KeyCode key)
+        /// <summary>True on the one frame a key is down.</summary>
+        public static bool GetKeyDown(KeyCode key)
         {
             return down.Contains(key);
         }
