@@ -74,8 +74,6 @@ public class GenerationController : MonoBehaviour {
 		} 
 		else{ //if game has not been launched
 			StopAllCoroutines();//stop all enemy and generate bonus cours
-			canGenerateEnemy = true; //a stopped generator can start again after relaunch
-			canGenerateBonus = true;
 		}
 		
 	}

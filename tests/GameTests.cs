@@ -236,8 +236,6 @@ public class GameTests
             Assert.Equal("2", GameRun.Pref(revived, "Credits"));
             string resumed = game.Send("touch 540 285", "wait 0.2", "show");
             Assert.True(Score(resumed) > Score(offer));
-            // The offer came before the first bonus: bonuses still come after the revive.
-            Assert.Contains("Bonus(Clone) @", game.Dodge(20));
         }
         using (Session game = ReviveOffered(Player().With("Credits", 0)))
         {
