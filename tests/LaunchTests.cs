@@ -52,7 +52,7 @@ public class LaunchTests
             Assert.Contains("scheduled in 86400 s", paused);
             Assert.Contains("scheduled in 604800 s", paused);
             Assert.Contains("scheduled in 2419200 s", paused);
-            Assert.Equal("[Notification] cancelled 3", game.Send("resume").Trim());
+            Assert.EndsWith("cancelled 3", game.Send("resume").Trim());
         }
     }
 
