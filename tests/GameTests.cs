@@ -21,6 +21,17 @@ public class GameTests
         return game;
     }
 
+    /// <summary>This process as the host, for what `show` doesn't print: fresh prefs, then the first
+    /// run's Preloader, which opens Game.</summary>
+    public static void InProcess()
+    {
+        UnityEngine.Player.PrefsPath = new GameRun().Prefs;
+        UnityEngine.Player.RegisterScene("Preloader", 0, Scenes.Preloader);
+        UnityEngine.Player.RegisterScene("Game", 2, GameScene.Build);
+        UnityEngine.Application.LoadLevel("Preloader");
+        UnityEngine.Player.Run(3);
+    }
+
     static float Score(string output)
     {
         return float.Parse(GameRun.Shown(output, "Score"), CultureInfo.InvariantCulture);
@@ -169,11 +180,7 @@ public class GameTests
     {
         // In this process (`show` prints no speed): past the tutorial, from x4, a bad bonus and
         // then a good one.
-        UnityEngine.Player.PrefsPath = new GameRun().Prefs;
-        UnityEngine.Player.RegisterScene("Preloader", 0, Scenes.Preloader);
-        UnityEngine.Player.RegisterScene("Game", 2, GameScene.Build);
-        UnityEngine.Application.LoadLevel("Preloader");
-        UnityEngine.Player.Run(3);
+        InProcess();
         CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("Deaths", 3);
         CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("Multipliers", 4);
         UnityEngine.Application.LoadLevel("Game");

@@ -126,11 +126,7 @@ public class ServicesTests
         }
         // In this process (`show` prints no button state): EveryPlayStop locks the four share
         // buttons, and either way out frees them.
-        Player.PrefsPath = new GameRun().Prefs;
-        Player.RegisterScene("Preloader", 0, Scenes.Preloader);
-        Player.RegisterScene("Game", 2, GameScene.Build);
-        Application.LoadLevel("Preloader");
-        Player.Run(3);
+        GameTests.InProcess();
         Button[] share = ((Button[])Resources.FindObjectsOfTypeAll(typeof(Button))).Where(b => b.tag == "NoColor").ToArray();
         foreach ((string name, string unlock) in new[] { ("GameCanvas", "HideEveryplayWatchUI"), ("Everyplay", "ShareEveryplay") })
         {
