@@ -50,7 +50,7 @@ public class CharacterControllerScript : MonoBehaviour
     public float gravityPower = 2;
     public TutorialController tutorial;
     private int goodBonusesCount;
-    private int badBonusescount;
+    private int badBonusesCount;
     /// <summary>
     /// Static and loaded from the "Multipliers" pref, so a multiplier earned in one round carries
     /// into the next.
@@ -80,9 +80,9 @@ public class CharacterControllerScript : MonoBehaviour
 
     void Start()
     {
-        foreach (var keyValuePair in ReviveShow)
+        foreach (var item in ReviveShow)
         {
-            keyValuePair.SetActive(false);
+            item.SetActive(false);
         }
 
         isDead = false;
@@ -128,12 +128,10 @@ public class CharacterControllerScript : MonoBehaviour
 
             if ((Input.touchCount > 0))
             {
-                Vector3 v3 = new Vector2(Input.GetTouch(0).position.x, Input.GetTouch(0).position.y);
-                Vector2 touchPoint = Camera.main.ScreenToWorldPoint(v3);
-                Vector2 worldPoint = new Vector2(touchPoint.x, touchPoint.y);
+                Vector2 touchPoint = Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position);
                 // Only a touch that lands on this piece's own collider starts or resumes play.
                 // Touches elsewhere are only counted.
-                if (GetComponent<Collider2D>() == Physics2D.OverlapPoint(worldPoint))
+                if (GetComponent<Collider2D>() == Physics2D.OverlapPoint(touchPoint))
                 {
                     if (Input.GetTouch(0).phase == TouchPhase.Began)
                     {
@@ -284,11 +282,9 @@ public class CharacterControllerScript : MonoBehaviour
         {
             // Counts the revive window down in real frame time. Reaching zero is treated as
             // declining the revive.
-            var currentTime = ReviveTimerTime;
-            currentTime -= 1 * Time.deltaTime;
-            ReviveTimerTime = currentTime;
-            ReviveTimer.text = Mathf.RoundToInt(currentTime).ToString();
-            if (currentTime <= 0)
+            ReviveTimerTime -= Time.deltaTime;
+            ReviveTimer.text = Mathf.RoundToInt(ReviveTimerTime).ToString();
+            if (ReviveTimerTime <= 0)
             {
                 LoseButton();
                 ReviveTimerIsRunning = false; 
@@ -387,7 +383,7 @@ public class CharacterControllerScript : MonoBehaviour
     /// </summary>
     public void XScoreDecrease()
     {
-        badBonusescount++;
+        badBonusesCount++;
         
         if (xScoreValue > 2)
         {

@@ -62,10 +62,7 @@ public class SoundSettingsController : MonoBehaviour
     {
         if (Input.touchCount > 0)
         {
-            Vector2 touchPos = new Vector2(Input.GetTouch(0).position.x, Input.GetTouch(0).position.y);
-
-            Vector2 wp = Camera.main.ScreenToWorldPoint((Vector3)touchPos);
-            Vector2 touchPosition = new Vector2(wp.x, wp.y);
+            Vector2 touchPosition = Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position);
 
             // A drag starts only when the first touch begins on the knob's collider.
             if (sr.gameObject.GetComponent<Collider2D>() == Physics2D.OverlapPoint(touchPosition))
