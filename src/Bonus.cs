@@ -55,11 +55,11 @@ public class Bonus : MonoBehaviour {
 		// With inversion on, both colors are flipped per channel, for example red (1,0,0) becomes
 		// cyan (0,1,1); alpha is kept.
 		if(ObscuredPrefs.GetBool("Inverted")){
-			goodColor = InvertColor((Color)ObscuredPrefs.GetColor("PlayerColor"));
-			badColor = InvertColor((Color)ObscuredPrefs.GetColor("EnemyColor"));
+			goodColor = InvertColor(ObscuredPrefs.GetColor("PlayerColor"));
+			badColor = InvertColor(ObscuredPrefs.GetColor("EnemyColor"));
 		}else{
-			goodColor = (Color)ObscuredPrefs.GetColor("PlayerColor");
-			badColor = (Color)ObscuredPrefs.GetColor("EnemyColor");
+			goodColor = ObscuredPrefs.GetColor("PlayerColor");
+			badColor = ObscuredPrefs.GetColor("EnemyColor");
 		}
 		
 		

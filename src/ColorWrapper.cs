@@ -19,7 +19,6 @@ public class ColorWrapper
     /// </summary>
     public static Color GetColor(string name)
     {
-        Color color = new Color(ObscuredPrefs.GetFloat(name + ".r"), ObscuredPrefs.GetFloat(name + ".g"), ObscuredPrefs.GetFloat(name + ".b"), ObscuredPrefs.GetFloat(name + ".a"));
-        return color;
+        return new Color(ObscuredPrefs.GetFloat(name + ".r"), ObscuredPrefs.GetFloat(name + ".g"), ObscuredPrefs.GetFloat(name + ".b"), ObscuredPrefs.GetFloat(name + ".a"));
     }
 }

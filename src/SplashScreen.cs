@@ -18,12 +18,12 @@ public class SplashScreen : MonoBehaviour {
         async.allowSceneActivation = false;
     }
 
-    IEnumerator PlayStreamingVideo(System.Object URL)
+    IEnumerator PlayStreamingVideo(string URL)
     {
         
         // On mobile this call blocks until the movie ends or is tapped, so activation waits for
         // the video.
-        Handheld.PlayFullScreenMovie((string)URL, Color.clear, FullScreenMovieControlMode.CancelOnInput, FullScreenMovieScalingMode.Fill);
+        Handheld.PlayFullScreenMovie(URL, Color.clear, FullScreenMovieControlMode.CancelOnInput, FullScreenMovieScalingMode.Fill);
         yield return new WaitForEndOfFrame();
         async.allowSceneActivation = true;
 
