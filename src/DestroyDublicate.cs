@@ -40,9 +40,9 @@ public class DestroyDublicate : MonoBehaviour
                 ddps.GetComponent<ParticleSystem>().GetComponent<Renderer>().material.SetColor("_Color", ObscuredPrefs.GetColor("EnemyColor"));
             }
 
-            GameObject[] enemyes = GameObject.FindGameObjectsWithTag("Enemy");
+            GameObject[] enemies = GameObject.FindGameObjectsWithTag("Enemy");
 
-            foreach (GameObject enemy in enemyes)
+            foreach (GameObject enemy in enemies)
             {
                 // Every enemy still present has its speed doubled each time one copy is removed.
                 // Repeated removals grow the speed quickly, e.g. 10, 20, 40.

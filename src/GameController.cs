@@ -64,21 +64,21 @@ public class GameController : MonoBehaviour
         // Picks the list entry closest to the stored value. On a tie the later entry wins, because
         // the earlier one is kept only when strictly closer.
         int closest = multipliers.Aggregate((x, y) => Math.Abs(x - a) < Math.Abs(y - a) ? x : y);
-        int x1 = multipliers.IndexOf(closest);
+        int closestIndex = multipliers.IndexOf(closest);
         // Only changes the value when the stored one is not in the list. It then steps one entry
         // lower if the nearest one is at or above BiggestX, and saves the result. The index that
         // labels the next round is saved either way.
         if (!multipliers.Contains(a))
         {
-            if (x1 > 0 && closest >= ObscuredPrefs.GetInt("BiggestX"))
+            if (closestIndex > 0 && closest >= ObscuredPrefs.GetInt("BiggestX"))
             {
-                x1--;
+                closestIndex--;
             }
-            multiplierText.text = "x" + multipliers[x1];
-            CharacterControllerScript.xScoreValue = multipliers[x1];
-            ObscuredPrefs.SetInt("Multipliers", multipliers[x1]);
+            multiplierText.text = "x" + multipliers[closestIndex];
+            CharacterControllerScript.xScoreValue = multipliers[closestIndex];
+            ObscuredPrefs.SetInt("Multipliers", multipliers[closestIndex]);
         }
-        ObscuredPrefs.SetInt("iM", x1);
+        ObscuredPrefs.SetInt("iM", closestIndex);
     }
 
     // Use this for initialization
@@ -95,9 +95,9 @@ public class GameController : MonoBehaviour
 
         iM = ObscuredPrefs.GetInt("iM");
 
-        SpriteRenderer[] srsEenemy = enemy.GetComponentsInChildren<SpriteRenderer>();
+        SpriteRenderer[] srsEnemy = enemy.GetComponentsInChildren<SpriteRenderer>();
         SpriteRenderer[] srsPlayer = player.GetComponentsInChildren<SpriteRenderer>();
-        ParticleSystem[] psEenemy = enemy.GetComponentsInChildren<ParticleSystem>();
+        ParticleSystem[] psEnemy = enemy.GetComponentsInChildren<ParticleSystem>();
         ParticleSystem[] psPlayer = player.GetComponentsInChildren<ParticleSystem>();
 
         // FindObjectsOfTypeAll also returns inactive objects and assets, so hidden UI is inverted
@@ -123,7 +123,7 @@ public class GameController : MonoBehaviour
             Camera.main.backgroundColor = Color.black;
         }
 
-        foreach (SpriteRenderer sr in srsEenemy)
+        foreach (SpriteRenderer sr in srsEnemy)
         {
             sr.color = enemyColor;
         }
@@ -133,7 +133,7 @@ public class GameController : MonoBehaviour
             sr.color = playerColor;
         }
 
-        foreach (ParticleSystem ps in psEenemy)
+        foreach (ParticleSystem ps in psEnemy)
         {
             ps.GetComponent<Renderer>().material.SetColor("_Color", enemyColor);
         }

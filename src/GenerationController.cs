@@ -146,14 +146,14 @@ public class GenerationController : MonoBehaviour {
 	public void BackController(bool isSameColor){
 		if (isSameColor) { //If function have gotten this variable as true, then colors of bg and player are same
 			//Set a colors
-			Color iDontKnowHowToCallIt = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetColor("EnemyColor");
+			Color backColor = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetColor("EnemyColor");
 			if(CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetBool("Inverted"))
-				iDontKnowHowToCallIt = InvertColor(new Color(iDontKnowHowToCallIt.r, iDontKnowHowToCallIt.g, iDontKnowHowToCallIt.b, alpha));
+				backColor = InvertColor(new Color(backColor.r, backColor.g, backColor.b, alpha));
 			else 
-				iDontKnowHowToCallIt = new Color(iDontKnowHowToCallIt.r, iDontKnowHowToCallIt.g, iDontKnowHowToCallIt.b, alpha);
+				backColor = new Color(backColor.r, backColor.g, backColor.b, alpha);
 			//For all children of BG apply color with alpha
 			foreach(ParticleSystem ps in backs){
-				ps.GetComponent<Renderer> ().material.SetColor("_Color",iDontKnowHowToCallIt);
+				ps.GetComponent<Renderer> ().material.SetColor("_Color",backColor);
 			}
 		}//If colors are not the same prepare bg 
 		else if(!CharacterControllerScript.isDead) {//check if player is not dead - then start changing colors
@@ -173,23 +173,23 @@ public class GenerationController : MonoBehaviour {
 	//Function for changing background colors
 	void ChangeBackground(Color[] colors){
 		if (i < colors.Length) {//Check if counts have not gone furter than colors array
-			Color iDontKnowHowToCallIt = new Color(colors[i].r, colors[i].g, colors[i].b, alpha); //get the color and set its alpha
+			Color backColor = new Color(colors[i].r, colors[i].g, colors[i].b, alpha); //get the color and set its alpha
 			//Invert if needed
 			if(CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetBool("Inverted"))
-				iDontKnowHowToCallIt = InvertColor(iDontKnowHowToCallIt);
+				backColor = InvertColor(backColor);
 			//change all the chidren`s of bg colors
 			foreach(ParticleSystem go in backs){
-				go.GetComponent<Renderer>().material.SetColor("_Color", iDontKnowHowToCallIt);
+				go.GetComponent<Renderer>().material.SetColor("_Color", backColor);
 			}
 			i++; // go next by block colors
 		} else { //If count are bigger than maximum colors in block - reset them and start from beginning
             i = 0;
             //same functions are upper
-			Color iDontKnowHowToCallIt = new Color(colors[i].r, colors[i].g, colors[i].b, alpha);
+			Color backColor = new Color(colors[i].r, colors[i].g, colors[i].b, alpha);
 			if(CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetBool("Inverted"))
-				iDontKnowHowToCallIt = InvertColor(iDontKnowHowToCallIt);
+				backColor = InvertColor(backColor);
 			foreach(ParticleSystem go in backs){
-				go.GetComponent<Renderer>().material.SetColor("_Color", iDontKnowHowToCallIt);
+				go.GetComponent<Renderer>().material.SetColor("_Color", backColor);
 			}
 			i++;
 		}
