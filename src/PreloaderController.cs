@@ -16,8 +16,7 @@ public class PreloaderController : MonoBehaviour {
         CameraFade.StartAlphaFade(Color.black, true, 0.2f, 0.0f, () => { });
 
         Application.targetFrameRate = 60;
-        // -1 is SleepTimeout.NeverSleep, which keeps the screen on.
-        Screen.sleepTimeout = -1;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
         // Incremented before the check, so the very first launch sees 1.
         ObscuredPrefs.SetInt("Runs", ObscuredPrefs.GetInt("Runs") + 1);
@@ -26,8 +25,6 @@ public class PreloaderController : MonoBehaviour {
         // installs.
         if(ObscuredPrefs.GetInt("Runs") == 1)
         {
-            Color playerC = new Color32(40, 131, 255, 255);
-            Color enemyC = new Color32(255, 40, 75, 255);
             ObscuredPrefs.SetBool("Vibration", true);
             ObscuredPrefs.SetColor("EnemyColor", new Color32(255, 40, 75, 255));
             ObscuredPrefs.SetColor("PlayerColor", new Color32(40, 131, 255, 255));

@@ -142,6 +142,11 @@ namespace UnityEngine
         public static int sleepTimeout { get; set; }
     }
 
+    public static class SleepTimeout
+    {
+        public const int NeverSleep = -1;
+    }
+
     /// <summary>Orthographic, 150 pixels a unit around its transform's position.</summary>
     public sealed class Camera : Behaviour
     {
