@@ -2,7 +2,7 @@ using System.Globalization;
 using System.Linq;
 using Xunit;
 
-/// <summary>Jobs 14 to 20: the Game scene, rounds, bonuses, deaths, revives, achievements and the tutorial.</summary>
+/// <summary>The Game scene, rounds, bonuses, deaths, revives, achievements and the tutorial.</summary>
 public class GameTests
 {
     /// <summary>A signed-in player past the tutorial, at x1, with a best score (the menu resets the
@@ -23,7 +23,7 @@ public class GameTests
 
     /// <summary>This process as the host, for what `show` doesn't print: fresh prefs, then the first
     /// run's Preloader, which opens Game.</summary>
-    public static void InProcess()
+    internal static void InProcess()
     {
         UnityEngine.Player.PrefsPath = new GameRun().Prefs;
         UnityEngine.Player.RegisterScene("Preloader", 0, Scenes.Preloader);

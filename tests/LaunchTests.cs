@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-/// <summary>Jobs 1 to 5: the launch, the splash, reminders, analytics and the persistent audio.</summary>
+/// <summary>The launch, the splash, reminders, analytics and the persistent audio.</summary>
 public class LaunchTests
 {
     [Fact]

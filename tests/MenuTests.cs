@@ -1,6 +1,6 @@
 using Xunit;
 
-/// <summary>Jobs 6 to 13 and 24: the menu's stats, settings, buttons, screens and services.</summary>
+/// <summary>The menu's stats, settings, buttons, screens and services.</summary>
 public class MenuTests
 {
     static GameRun Returning()

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 21 to 28: purchases, ads, sharing, the rating prompt, More Apps, recording, the credits
+/// <summary>Purchases, ads, sharing, the rating prompt, More Apps, recording, the credits
 /// scene and the decorations.</summary>
 public class ServicesTests
 {
