@@ -99,7 +99,7 @@ public class CharacterControllerScript : MonoBehaviour
         
         deathUI.SetActive(false);
         bestScoreText.text = ObscuredPrefs.GetFloat("BestScore").ToString("F1");
-        soundController = GameObject.FindWithTag("SoundController").GetComponent<DarkTonic.MasterAudio.PlaylistController>();
+        soundController = GameObject.FindWithTag("SoundController").GetComponent<PlaylistController>();
         soundController.StopPlaylist();
         gameController = GameObject.FindWithTag("GameController");
         xScoreValue = ObscuredPrefs.GetInt("Multipliers");

@@ -24,11 +24,7 @@ public class DeleteText : MonoBehaviour
         if (t < 1f)
         {
             text.color = Color.Lerp(text.color, new Color(0, 0, 0, 0), t);
-            if (t < 1f)
-            {
-                t += Time.deltaTime / duration;
-            }
-
+            t += Time.deltaTime / duration;
         }
         else
         {
